@@ -1,0 +1,19 @@
+public enum AssetFamily
+{
+	Scenes,
+	SceneRoads,
+	Config,
+	Materials,
+	Particles,
+	PrefabUI,
+	PrefabCopy,
+	PrefabZombie,
+	PrefabVehicle,
+	ImageUI,
+	ImageCopy,
+	ImageBackground,
+	ImageVehicle,
+	ImageZombie,
+	Musics,
+	AudioMixers,
+}
