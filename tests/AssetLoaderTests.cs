@@ -32,6 +32,7 @@ public class AssetLoaderTests : IDisposable
 	public void LoadAssetBundleLoadsItsDependencies()
 	{
 		Run(AssetLoader.LoadAssetBundle(PrefabUI));
+		Assert.NotNull(AssetLoader.LoadObject(PrefabUI, "button"));
 		Assert.NotNull(AssetLoader.LoadSpriteFromSpriteSheet(ImageUI, "icons", "red"));
 	}
 
